@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using Firebase.Messaging;
+using Stores;
+
+public class hpbar : MonoBehaviour {
+
+	public Slider hpgage;
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	// Update is called once per frame
+	void Update () {
+	    //体力ゲージを毎フレーム更新。walk_player_script2のplayerhpを参照
+        var MAX_HP = walk_player_script2.playerhp * 2 * 0.01f;
+	    this.hpgage.value = MAX_HP;
+	}
+}

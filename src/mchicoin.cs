@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class mchicoin : MonoBehaviour {
+	static public int chicoin = 0;
+	public UnityEngine.UI.Text id;
+	static public string userid;
+
+	// Use this for initialization
+	void Start () {
+		string text = cre_userid.GetOrCreateUUID();
+		id.text = text;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+}
