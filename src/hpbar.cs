@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Firebase.Messaging;
-using Stores;
 
 public class hpbar : MonoBehaviour {
 

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Firebase.Messaging;
-using Stores;
-using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
 
 public class imouto_walkanim : MonoBehaviour{

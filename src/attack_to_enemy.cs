@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class attack_to_enemy : MonoBehaviour {
+    public static bool bom = true;
+}

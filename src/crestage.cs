@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class crestage : MonoBehaviour {
+    public static int killenemy = 0;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class enemy_script : MonoBehaviour {
+    public static bool pauseb = false;
+}
