@@ -44,7 +44,7 @@ public class gacha : MonoBehaviour {
                 }
             );
           
-              if(3 < mchicoin.chicoin) {
+              if(3 <= mchicoin.chicoin) {
                   
                 var dic = new Dictionary<string, string>();
                 dic.Add("token",token);
@@ -123,6 +123,7 @@ public class gacha : MonoBehaviour {
                 itemname.text = backarr[2];
                 ImageDownloder.url = backarr[1];
                 rank.text = "ランク" + backarr[3];
+                reint = 0;
                 sdata(backarr[0]);
                 oji.SetActive(false);
                 gacya.SetActive(false);
@@ -204,6 +205,8 @@ public class gacha : MonoBehaviour {
 
     public void sdata(string mid){
 
+        //コインだけを送り直すときはnull
+        if(mid != null)
         HTTP.Post (
         
             "http://coin.game.example/savegacya.php",
@@ -264,11 +267,11 @@ public class gacha : MonoBehaviour {
                     if(reint<=3)
                     {
                       if(www.error == "404 Not Found\r"){
-                          sdata(mid);
+                          sdata(null);
                           reint = reint + 1;
                       }
                       if(www.error == "503 Service Temporarily Unavailable\r"){
-                          sdata(mid);
+                          sdata(null);
                           reint = reint + 1;
                       }
                     }else{

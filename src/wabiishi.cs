@@ -39,6 +39,8 @@ public class wabiishi : MonoBehaviour
                 // 通信が失敗したときの処理
 
             });
+            //初回は最新のお知らせIDを受け取るだけで、過去のお知らせは配らない
+            return;
         }
 
         Dictionary<string, string> dic2 = new Dictionary<string, string>();
@@ -103,6 +105,7 @@ public class wabiishi : MonoBehaviour
                                 dic,
                                 (WWW www3) => {
                                     string response2 = www3.text;
+                                    PlayerPrefs.SetString("infoid", oshirasect.ToString());
                                 },
                                 (WWW www3) => {
                                     // 通信が失敗したときの処理
@@ -122,8 +125,6 @@ public class wabiishi : MonoBehaviour
                     }
 
                     messagetxt.text = mesall + "+" + pchicoin + "チコイン";
-
-                    PlayerPrefs.SetString("infoid", oshirasect.ToString());
 
                 }
             },

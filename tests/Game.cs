@@ -7,6 +7,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -54,6 +55,36 @@ public class Game {
             }
         }
         return "http://127.0.0.1:" + port;
+    }
+
+    // sends each request on to the server and keeps its path; the next request for path busy gets a 503
+    protected class Route : IWebProxy {
+        public List<string> paths = new List<string>();
+        public string busy;
+
+        public Uri GetProxy(Uri uri) {
+            lock (paths) paths.Add(uri.AbsolutePath);
+            if (uri.AbsolutePath != busy) return new Uri(server);
+            busy = null;
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            listener.AcceptTcpClientAsync().ContinueWith(accepted => {
+                using (Socket client = accepted.Result.Client) {
+                    client.Receive(new byte[4096]);
+                    client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 503 Service Temporarily Unavailable\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+                    client.Shutdown(SocketShutdown.Send);
+                    while (client.Receive(new byte[4096]) > 0) ;
+                }
+                listener.Stop();
+            });
+            return new Uri("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        }
+
+        public bool IsBypassed(Uri uri) {
+            return false;
+        }
+
+        public ICredentials Credentials { get; set; }
     }
 
     protected static void run(params string[] commands) {

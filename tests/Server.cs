@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -28,8 +29,10 @@ public class Server : Game {
 
     [Fact]
     public void gacha_draw_shows_the_item_and_costs_3_coins() {
-        coins(10);
+        coins(3);
         gacha_scene();
+        Route route = new Route { busy = "/save.php" };
+        HttpClient.DefaultProxy = route;
         run("click gacha call_oji_func", "wait 1.5");
         Assert.True(shown("oji_other"));
         until(() => shown("setumei"));
@@ -39,16 +42,18 @@ public class Server : Game {
         Assert.NotEmpty(find<Text>("itemname").text);
         Assert.StartsWith("http://coin.game.example/img/", ImageDownloder.url);
         Assert.False(shown("gacya") || shown("oji") || shown("oji_other"));
-        run("click gacha close");
-        until(() => find<Text>("coinlabel").text == "所持:7チコイン");
-        Assert.Equal("所持:7チコイン", find<Text>("coinlabel").text);
+        until(() => route.paths.Count(path => path == "/save.php") == 2);
+        run("wait 0.2", "click gacha close");
+        until(() => find<Text>("coinlabel").text == "所持:0チコイン");
+        Assert.Equal("所持:0チコイン", find<Text>("coinlabel").text);
+        Assert.Single(route.paths, "/savegacya.php");
         Assert.True(shown("gacya") && shown("oji") && shown("oji_other"));
         Assert.False(shown("setumei") || shown("gold_egg") || shown("silver_egg"));
     }
 
     [Fact]
     public void gacha_refuses_a_draw_without_coins_auth_or_answer() {
-        coins(3);
+        coins(2);
         gacha_scene();
         run("click gacha Serverpost");
         Assert.True(shown("no_coin"));
@@ -96,13 +101,19 @@ public class Server : Game {
         string[] last = news[^1].Split(',');
         coins(1);
         PlayerPrefs.SetString("infoid", (news.Length - 1).ToString());
+        run("scene main", "wait 0.001");
+        HttpClient.DefaultProxy = new WebProxy(closed_port());
+        until(() => find<Text>("oshirase").text != null);
+        Assert.Equal((news.Length - 1).ToString(), PlayerPrefs.GetString("infoid"));
+
+        HttpClient.DefaultProxy = new Route();
         run("scene main");
         until(() => find<Text>("oshirase").text != null);
         Assert.True(shown("oshirase"));
         Assert.StartsWith(last[1] + ":" + last[0] + "\n", find<Text>("oshirase").text);
         Assert.EndsWith("\n+" + last[2] + "チコイン", find<Text>("oshirase").text);
+        until(() => PlayerPrefs.GetString("infoid") == news.Length.ToString());
         Assert.Equal(news.Length.ToString(), PlayerPrefs.GetString("infoid"));
-        run("wait 0.3");
         gacha_scene();
         Assert.Equal("所持:" + (1 + int.Parse(last[2])) + "チコイン", find<Text>("coinlabel").text);
 
@@ -110,5 +121,12 @@ public class Server : Game {
         until(() => output.ToString().Contains("log: saishin"));
         Assert.Contains("log: saishin", output.ToString());
         Assert.False(shown("oshirase"));
+
+        var prefs = (Dictionary<string, string>)typeof(PlayerPrefs).GetMethod("all", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        prefs.Remove("infoid");
+        run("scene main");
+        until(() => PlayerPrefs.GetString("infoid") == news.Length.ToString());
+        run("wait 0.3");
+        Assert.Null(find<Text>("oshirase").text);
     }
 }
