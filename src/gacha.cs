@@ -220,8 +220,6 @@ public class gacha : MonoBehaviour {
 
                 // 通信結果を受け取る関数（コルーチン）を設定
                 ( WWW www ) => {
-                    // 通信結果を取得
-                    string result = www.text;
                 },
 
                 // エラーが起きたときに受け取る関数（コルーチン）を設定（option）
@@ -257,8 +255,6 @@ public class gacha : MonoBehaviour {
 
                 // 通信結果を受け取る関数（コルーチン）を設定
                 ( WWW www ) => {
-                    // 通信結果を取得
-                    string result = www.text;
                 },
 
                 // エラーが起きたときに受け取る関数（コルーチン）を設定（option）

@@ -104,7 +104,6 @@ public class wabiishi : MonoBehaviour
                                 "http://coin.game.example/save.php",
                                 dic,
                                 (WWW www3) => {
-                                    string response2 = www3.text;
                                     PlayerPrefs.SetString("infoid", oshirasect.ToString());
                                 },
                                 (WWW www3) => {
