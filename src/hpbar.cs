@@ -13,7 +13,6 @@ public class hpbar : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	    //体力ゲージを毎フレーム更新。walk_player_script2のplayerhpを参照
-        var MAX_HP = walk_player_script2.playerhp * 2 * 0.01f;
-	    this.hpgage.value = MAX_HP;
+	    this.hpgage.value = walk_player_script2.playerhp * 2 * 0.01f;
 	}
 }

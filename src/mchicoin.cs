@@ -8,8 +8,7 @@ public class mchicoin : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		string text = cre_userid.GetOrCreateUUID();
-		id.text = text;
+		id.text = cre_userid.GetOrCreateUUID();
 	}
 	
 	// Update is called once per frame
