@@ -1,4 +1,4 @@
-// Each job through the example's scenes and the engine stand-in's frame loop, with the game server
+// The game played through the example's scenes and the engine stand-in's frame loop, with the game server
 // stand-in started here on a free loopback port and the game's HTTP pointed at it.
 using System;
 using System.Collections.Generic;
