@@ -32,7 +32,10 @@ answer("/savegacya.php", form => {
     return form["monsterid"];
 });
 answer("/get_saishin.php", form => rows("info.csv").Length.ToString());
-answer("/info.php", form => int.Parse(form["infoid"]) >= rows("info.csv").Length ? "saishin" : string.Join("\n", rows("info.csv")));
+answer("/info.php", form => {
+    string[] news = rows("info.csv");
+    return int.Parse(form["infoid"]) >= news.Length ? "saishin" : string.Join("\n", news);
+});
 app.MapGet("/img/{name}", () => Results.File(Path.Combine(app.Environment.ContentRootPath, "blank.png"), "image/png"));
 
 app.Run();
